@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class Minimap : MonoBehaviour
+{
+    GameObject playerCar;
+    
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        InitialReferences();
+    }
+
+    void InitialReferences()
+    {
+        playerCar = GameObject.Find("Car");
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        Position();
+    }
+
+    void Position()
+    {
+        Vector3 mapPos = transform.position;
+        Vector3 playerCarPos = playerCar.transform.position;
+        mapPos.x = playerCarPos.x;
+        // Follows the player on x and z but keeps its own height, so the map view stays overhead.
+        mapPos.z = playerCar.transform.position.z;
+
+        transform.position = mapPos;
+    }
+}
