@@ -76,15 +76,12 @@ public class BlueZoneSize : MonoBehaviour
 
     void Shrink()
     {
-        // timePassed counts from scene start, so the first nextShrink is an offset from start, not
-        // an absolute time.
+        // timePassed and nextShrink both count from the scene's start.
         timePassed = Time.time - timeStartedShrinking;
 
         if (canShrink)
         {
-            // Later nextShrink values are absolute times, so this countdown only reads right after
-            // the first shrink.
-            float nextShrinkInt = Mathf.Ceil(nextShrink-Time.time);
+            float nextShrinkInt = Mathf.Ceil(nextShrink-timePassed);
             string s = "00:";
 
             // Pads one digit: 7 seconds shows "00:07", 12 shows "00:12".
@@ -138,8 +135,7 @@ public class BlueZoneSize : MonoBehaviour
                 isLerping = false;
                 canShrink = true;
 
-                // Absolute time, compared against timePassed since scene start.
-                nextShrink = Time.time + Random.Range(minZoneInterval, maxZoneInterval);
+                nextShrink = Time.time - timeStartedShrinking + Random.Range(minZoneInterval, maxZoneInterval);
             }
         }
     }
