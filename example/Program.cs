@@ -36,8 +36,7 @@ public static class Program
         if (words.Length == 2 && words[0] == "click")
         {
             Engine.Call(Engine.objects.Select(o => o.GetComponent<LoadScenes>()).First(c => c != null), words[1]);
-            Engine.Frame();
-            return Screen();
+            words = new string[0];
         }
         if (words.Length > 0 && int.TryParse(words[0], out int frames)) words = words[1..];
         else frames = 1;
@@ -56,8 +55,10 @@ public static class Program
         if (car != null) screen.Append($"Car {car.transform.position} {car.transform.eulerAngles.y:F2}\n");
         foreach (GameObject o in Engine.objects.Where(o => o.activeInHierarchy))
         {
-            if (o.GetComponent<Text>() != null) screen.Append($"{o.name}: {o.GetComponent<Text>().text}\n");
-            else if (o.GetComponent<Image>() != null) screen.Append($"{o.name}: {o.GetComponent<Image>().fillAmount:F2}\n");
+            Text text = o.GetComponent<Text>();
+            Image image = o.GetComponent<Image>();
+            if (text != null) screen.Append($"{o.name}: {text.text}\n");
+            else if (image != null) screen.Append($"{o.name}: {image.fillAmount:F2}\n");
         }
         return screen.ToString();
     }
