@@ -24,6 +24,7 @@ public static class Program
         Scenes.Register();
         Time.time = 0;
         Time.timeScale = 1;
+        Engine.framesPerStep = 1;
         Application.quitting = false;
         SceneManager.LoadScene(sceneName);
     }

@@ -42,9 +42,14 @@ public class EnemyMovement : MonoBehaviour
         
         ChangeSpeed();
         ChooseTarget();
-        MoveTowards();
         Boost();
 
+    }
+
+    // FixedUpdate is called once per physics step, so the driving force doesn't grow with the frame rate
+    void FixedUpdate()
+    {
+        MoveTowards();
     }
 
     void ChangeSpeed()

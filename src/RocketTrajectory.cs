@@ -21,8 +21,8 @@ public class RocketTrajectory : MonoBehaviour
         explosionSound = GetComponent<AudioSource>().clip;
     }
 
-    // Update is called once per frame
-    void Update()
+    // FixedUpdate is called once per physics step, so the forces don't grow with the frame rate
+    void FixedUpdate()
     {
         Movement();
     }

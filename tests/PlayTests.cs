@@ -95,8 +95,10 @@ public class PlayTests
         EnemyMovement outside = GameObject.Find("Enemy1").GetComponent<EnemyMovement>();
         outside.transform.position = new Vector3(-190, 0.5f, -190);
         outside.minSpeed = outside.maxSpeed = outside.boostSpeed = 0;
+        EnemyMovement movement = GameObject.Find("Enemy2").GetComponent<EnemyMovement>();
+        movement.minSpeed = movement.maxSpeed = 12;
         Program.Step("310");
-        Transform player = GameObject.Find("Car").transform, chaser = GameObject.Find("Enemy2").transform;
+        Transform player = GameObject.Find("Car").transform, chaser = movement.transform;
         Rigidbody body = chaser.GetComponent<Rigidbody>();
         chaser.position = new Vector3(0, 0.5f, 60);
         body.velocity = Vector3.zero;
@@ -104,15 +106,26 @@ public class PlayTests
 
         for (int frame = 0; frame < 450; frame++)
         {
-            Vector3 velocity = body.velocity;
+            Vector3 velocity = body.velocity, toPlayer = player.position - chaser.position;
             Program.Step("");
-            Vector3 toPlayer = player.position - chaser.position, forward = chaser.forward;
+            Vector3 forward = chaser.forward;
             Assert.True(forward.x * toPlayer.x + forward.z * toPlayer.z > 0.99f * MathF.Sqrt(toPlayer.x * toPlayer.x + toPlayer.z * toPlayer.z));
             if (frame == 100) Assert.True(toPlayer.magnitude < 75);
             if ((body.velocity - velocity).magnitude > 5) boosts++;
         }
 
         Assert.True(boosts > 0);
+
+        movement.boostSpeed = 0;
+        Vector3 SpeedAfterOneStep(int framesPerStep)
+        {
+            Engine.framesPerStep = framesPerStep;
+            chaser.position = new Vector3(0, 0.5f, 60);
+            body.velocity = Vector3.zero;
+            Program.Step(framesPerStep.ToString());
+            return new Vector3(body.velocity.x, 0, body.velocity.z);
+        }
+        Assert.Equal(SpeedAfterOneStep(1).magnitude, SpeedAfterOneStep(2).magnitude, 3);
     }
 
     [Fact]
@@ -171,6 +184,20 @@ public class PlayTests
             Program.Step("");
         }
         Assert.Contains("GameOver: 1.00\nRank: #3", Program.Screen());
+
+        Program.Start("BattleRoyale");
+        Engine.framesPerStep = 2;
+        GameObject.Find("Car").GetComponent<CarWeapons>().PickupRocket();
+        Program.Step("LeftShift");
+        rocket = GameObject.Find("Rocket(Clone)");
+        float topAtTwiceTheFrames = 0;
+        for (int frame = 0; frame < 1000 && rocket != null; frame++)
+        {
+            Program.Step("");
+            topAtTwiceTheFrames = Math.Max(topAtTwiceTheFrames, rocket.transform.position.y);
+        }
+        // The climb may end a physics step sooner or later, and no more than that.
+        Assert.InRange(topAtTwiceTheFrames, top - 2, top + 2);
     }
 
     [Fact]

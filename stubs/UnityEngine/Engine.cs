@@ -49,17 +49,20 @@ namespace UnityEngine
     {
         public static List<GameObject> objects = new List<GameObject>();
         internal static List<GameObject> destroyQueue = new List<GameObject>();
+        // Frames drawn a physics step: 2 is a machine twice as fast, with frames of 0.01 s.
+        public static int framesPerStep = 1;
+        static int frame;
 
         public static void Frame()
         {
-            Time.deltaTime = 0.02f * Time.timeScale;
+            Time.deltaTime = Physics.step / framesPerStep * Time.timeScale;
             Time.time += Time.deltaTime;
             foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started))
             {
                 behaviour.started = true;
                 Call(behaviour, "Start");
             }
-            if (Time.timeScale > 0)
+            if (Time.timeScale > 0 && ++frame % framesPerStep == 0)
             {
                 Behaviours().ForEach(b => Call(b, "FixedUpdate"));
                 Physics.Step();
