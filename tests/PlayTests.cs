@@ -117,15 +117,15 @@ public class PlayTests
         Assert.True(boosts > 0);
 
         movement.boostSpeed = 0;
-        Vector3 SpeedAfterOneStep(int framesPerStep)
+        float SpeedAfterOneStep(int framesPerStep)
         {
             Engine.framesPerStep = framesPerStep;
             chaser.position = new Vector3(0, 0.5f, 60);
             body.velocity = Vector3.zero;
             Program.Step(framesPerStep.ToString());
-            return new Vector3(body.velocity.x, 0, body.velocity.z);
+            return new Vector3(body.velocity.x, 0, body.velocity.z).magnitude;
         }
-        Assert.Equal(SpeedAfterOneStep(1).magnitude, SpeedAfterOneStep(2).magnitude, 3);
+        Assert.Equal(SpeedAfterOneStep(1), SpeedAfterOneStep(2), 3);
     }
 
     [Fact]
