@@ -121,8 +121,3 @@ namespace UnityEngine.UI
         public string text = "";
     }
 }
-
-namespace UnityEngine.EventSystems
-{
-    public class EventSystem : Component { }
-}
