@@ -9,7 +9,7 @@ public class CarMovement : MonoBehaviour
 
     public float boostSpeed;
     public float boostDelay;
-    float nextDodge;
+    float nextBoost;
 
     int forwardVelocity;
 
@@ -73,13 +73,13 @@ public class CarMovement : MonoBehaviour
 
     void Boost()
     {
-        if ((Time.time > nextDodge) && Input.GetButton("Jump"))
+        if ((Time.time > nextBoost) && Input.GetButton("Jump"))
         {
 
             // Needs an object named "BoostBar_Fill" with Cooldown in the scene.
             GameObject.Find("BoostBar_Fill").GetComponent<Cooldown>().StartCoolingDown();
 
-            nextDodge = Time.time + boostDelay;
+            nextBoost = Time.time + boostDelay;
             rb.AddForce(transform.forward * boostSpeed, ForceMode.Impulse);
             
             
