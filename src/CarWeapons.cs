@@ -44,8 +44,7 @@ public class CarWeapons : MonoBehaviour
             // Spawns 2 up and 2.3 ahead so the rocket does not start inside the firing car.
             spawnPosition.y += 2f;
             spawnPosition+= transform.forward * 2.3f;
-            Vector3 rotation = transform.eulerAngles;
-            Instantiate(rocketPrefab,spawnPosition,Quaternion.Euler(rotation));
+            Instantiate(rocketPrefab,spawnPosition,Quaternion.Euler(transform.eulerAngles));
             
 
         }

@@ -25,8 +25,7 @@ public class Minimap : MonoBehaviour
     void Position()
     {
         Vector3 mapPos = transform.position;
-        Vector3 playerCarPos = playerCar.transform.position;
-        mapPos.x = playerCarPos.x;
+        mapPos.x = playerCar.transform.position.x;
         // Follows the player on x and z but keeps its own height, so the map view stays overhead.
         mapPos.z = playerCar.transform.position.z;
 

@@ -28,7 +28,7 @@ public class RocketTrajectory : MonoBehaviour
 
     void Movement()
     {
-        rb.AddForce(transform.forward * 1, ForceMode.Acceleration);
+        rb.AddForce(transform.forward, ForceMode.Acceleration);
         timePassed = Time.time - startTime;
 
         // Climbs with upward force until climaxTime, then is pushed down to arc into the ground.
