@@ -162,40 +162,36 @@ public class PlayTests
         car.GetComponent<CarWeapons>().PickupRocket();
         car.GetComponent<CarWeapons>().PickupRocket();
 
-        Assert.Contains("RocketAmount: 1\n", Program.Step("3 LeftShift"));
-        GameObject rocket = GameObject.Find("Rocket(Clone)");
-        float top = 0;
-        for (int frame = 0; frame < 500 && rocket != null; frame++)
+        // Steps the fired rocket until it is gone and returns the highest it flew.
+        float Fly(int frames, Action beforeEachFrame)
         {
-            enemy.position = new Vector3(1, 0.5f, -12);
-            Program.Step("");
-            top = Math.Max(top, rocket.transform.position.y);
+            GameObject rocket = GameObject.Find("Rocket(Clone)");
+            float top = 0;
+            for (int frame = 0; frame < frames && rocket != null; frame++)
+            {
+                beforeEachFrame();
+                Program.Step("");
+                top = Math.Max(top, rocket.transform.position.y);
+            }
+            return top;
         }
+
+        Assert.Contains("RocketAmount: 1\n", Program.Step("3 LeftShift"));
+        float top = Fly(500, () => enemy.position = new Vector3(1, 0.5f, -12));
         Assert.True(top > 10);
         Assert.True(enemy == null);
         Assert.Contains("sound Explosion at ", output.ToString());
         Assert.DoesNotContain("GameOver", Program.Screen());
 
         Program.Step("LeftShift");
-        rocket = GameObject.Find("Rocket(Clone)");
-        for (int frame = 0; frame < 500 && rocket != null; frame++)
-        {
-            car.position = new Vector3(0, 0.5f, -12);
-            Program.Step("");
-        }
+        Fly(500, () => car.position = new Vector3(0, 0.5f, -12));
         Assert.Contains("GameOver: 1.00\nRank: #3", Program.Screen());
 
         Program.Start("BattleRoyale");
         Engine.framesPerStep = 2;
         GameObject.Find("Car").GetComponent<CarWeapons>().PickupRocket();
         Program.Step("LeftShift");
-        rocket = GameObject.Find("Rocket(Clone)");
-        float topAtTwiceTheFrames = 0;
-        for (int frame = 0; frame < 1000 && rocket != null; frame++)
-        {
-            Program.Step("");
-            topAtTwiceTheFrames = Math.Max(topAtTwiceTheFrames, rocket.transform.position.y);
-        }
+        float topAtTwiceTheFrames = Fly(1000, () => { });
         // The climb may end a physics step sooner or later, and no more than that.
         Assert.InRange(topAtTwiceTheFrames, top - 2, top + 2);
     }
